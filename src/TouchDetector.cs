@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class TouchDetector : MonoBehaviour
+{
+    public bool shouldFire;
+
+    // Start is called before the first frame update
+    private void Start()
+    {
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+    }
+
+    /// <summary>
+    /// Casts from the pointer up to 100 units. A booster hit is clicked instead of firing, and a
+    /// miss does nothing.
+    /// </summary>
+    public void onBtnDown()
+    {
+        var r = Camera.main.ScreenPointToRay(Input.mousePosition);
+        if (Physics.Raycast(r, out var hit, 100))
+        {
+            Vector3 p = hit.point;
+            if (hit.collider.tag.Equals(Tags.Booster))
+                hit.collider.gameObject.GetComponent<BoosterManager>().OnBtnClick();
+            else
+                Variables.shouldFire = true;
+        }
+    }
+
+    public void onBtnUp()
+    {
+        Variables.shouldFire = false;
+    }
+}

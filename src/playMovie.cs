@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+
+public class playMovie : MonoBehaviour
+{
+    public GameObject FakeSplash;
+
+    void Start()
+    {
+        SingeltonBase<GAManager>.Instance.LogDesignEvent("GameLaunch:Splash");
+        ActivateScene();
+    }
+
+    public void ActivateScene()
+    {
+        // Set before loading so it is already in place when build index 1 loads.
+        Variables._ShowOnHomeOptions = Variables.WhatToShowOnHome.MainMenu;
+        Application.LoadLevelAsync(1);
+    }
+}
