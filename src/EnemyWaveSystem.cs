@@ -33,6 +33,7 @@ public class EnemyWaveSystem : MonoBehaviour
 	private EnemyDifficultyLevel _currentEnemyDifficulty;
 	private int RemainingEnemies;
 	private int DestroyedEnemies;
+	private int DestroyedEnemiesThisLevel;
 	public Transform PlayerSpawnPoint;
 	[System.Serializable]
 	public class TotalEnemiesPerLevel
@@ -73,6 +74,7 @@ public class EnemyWaveSystem : MonoBehaviour
 		TotalWavesThisLevel = _EnemiesPerLevel[Constants.selectedLevel].EnemyWavesPerLevel.Count;
 		// Must run after TotalWavesThisLevel is set, because it loops over that many waves.
 		DecideTotalEnemiesThisLevel ();
+		UpdateEnemyCount ();
 		StartNewWave ();
 		Time.timeScale = 1;
 
@@ -291,6 +293,8 @@ public class EnemyWaveSystem : MonoBehaviour
 	public void OnEnemyDeath()
 	{
 		DestroyedEnemies++;
+		DestroyedEnemiesThisLevel++;
+		UpdateEnemyCount();
 		if (DestroyedEnemies.Equals(TotalEnemiesThisWave))
 		{
 			if ((currentWave + 1).Equals(TotalWavesThisLevel))
@@ -305,13 +309,14 @@ public class EnemyWaveSystem : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Clamps the displayed remaining count at 0.
+	/// Clamps the displayed remaining count at 0. The kills are counted over the whole level, since
+	/// DestroyedEnemies starts again with each wave.
 	/// </summary>
 	public void UpdateEnemyCount()
 	{
-		if(TotalEnemiesThisLevel - DestroyedEnemies <= 0)
+		if(TotalEnemiesThisLevel - DestroyedEnemiesThisLevel <= 0)
 			SingletonForScripts<References>.Instance._hud.RemainingNoEnemies(0, TotalEnemiesThisLevel);
 		else
-			SingletonForScripts<References>.Instance._hud.RemainingNoEnemies(TotalEnemiesThisLevel - DestroyedEnemies, TotalEnemiesThisLevel);
+			SingletonForScripts<References>.Instance._hud.RemainingNoEnemies(TotalEnemiesThisLevel - DestroyedEnemiesThisLevel, TotalEnemiesThisLevel);
 	}
 }

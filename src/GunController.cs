@@ -255,8 +255,11 @@ public class GunController : MonoBehaviour {
     /// </summary>
     void ReloadAllGunsAtStart()
     {
+        // Hud fills the clip of Constants.selectedGun, so each gun is selected in turn.
+        int selectedGun = Constants.selectedGun;
         for (int i = 0; i < Constants.TOTAL_GUNS; i++)
         {
+            Constants.selectedGun = i;
             int val = UserPrefs.CurrentClipSize[i] - UserPrefs.CurrentAvailableBullets[i];
             if (UserPrefs.GunAmmoArray[i] >= (UserPrefs.CurrentClipSize[i] - UserPrefs.CurrentAvailableBullets[i]))
             {
@@ -273,5 +276,6 @@ public class GunController : MonoBehaviour {
                 }
             }
         }
+        Constants.selectedGun = selectedGun;
     }
 }

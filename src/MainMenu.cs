@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 /// <summary>
-/// Menu shell whose Unity hooks hold no behaviour.
+/// The hub both selection menus return to; its buttons open one of them.
 /// </summary>
 public class MainMenu : MonoBehaviour {
 
@@ -15,5 +15,21 @@ public class MainMenu : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
+    }
+
+    // Main Menu Buttons onClick Event
+    public void onBtnClick(string command)
+    {
+        SingeltonBase<SoundManager>.Instance.PlaySounds(SingeltonBase<SoundManager>.Instance._soundDatabase.buttonClickSound);
+        switch (command)
+        {
+            case "PlayerSelectionMenu":
+                Instantiate(SingeltonBase<GameManager>.Instance._menusDatabase.PlayerSelectionMenu);
+                break;
+            case "GunSelectionMenu":
+                Instantiate(SingeltonBase<GameManager>.Instance._menusDatabase.GunSelectionMenu);
+                break;
+        }
+        Destroy(gameObject);
     }
 }
