@@ -54,8 +54,7 @@ public static class Game
                 var button = Active<Button>(name);
                 if (button == null) return $"no button {name} on screen\n";
                 if (!button.interactable) return $"{name} cannot be pressed now\n";
-                button.onClick.Invoke();
-                Host.Step(FrameTime);
+                Frames(() => button.onClick.Invoke());
                 return "";
             case "down":
             case "up":
@@ -64,16 +63,17 @@ public static class Game
                 bool down = words[0] == "down";
                 var at = words.Length > 3 ? new Vector3(float.Parse(words[2]), float.Parse(words[3])) : Input.mousePosition;
                 Input.Pointer(at, down);
-                var gesture = new Gesture { position = at };
-                if (down) EasyTouch.RaiseTouchStart(gesture); else EasyTouch.RaiseTouchUp(gesture);
-                (down ? trigger.pointerDown : trigger.pointerUp).Invoke();
-                Host.Step(FrameTime);
+                Frames(() =>
+                {
+                    var gesture = new Gesture { position = at };
+                    if (down) EasyTouch.RaiseTouchStart(gesture); else EasyTouch.RaiseTouchUp(gesture);
+                    (down ? trigger.pointerDown : trigger.pointerUp).Invoke();
+                });
                 return "";
             case "key":
                 if (!Enum.TryParse(name, true, out KeyCode key)) return $"no key {name}\n";
                 Input.PressKey(key);
-                Host.Step(FrameTime);
-                Host.Step(FrameTime);
+                Frames(null);
                 return "";
             case "wait":
                 Wait(float.Parse(name));
@@ -83,6 +83,13 @@ public static class Game
             default:
                 return Help + "\n";
         }
+    }
+
+    /// <summary>The frame that handles the input, and the next, in which what it made starts.</summary>
+    static void Frames(Action input)
+    {
+        Host.Step(FrameTime, input);
+        Host.Step(FrameTime);
     }
 
     /// <summary>The newest object on screen with that name and component.</summary>

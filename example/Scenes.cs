@@ -308,8 +308,8 @@ public static partial class Scenes
 
     static GameObject UnlockPopup()
     {
-        var go = Popup("UnlockPopup", null, PopUp.PopupTypes.Unlock,
-            ("UnlockOnAd", "WatchVideo"), ("UnlockByFb", "UnlockOnFbSharing"), ("UnlockByRateUs", "UnlockOnRateUs"), ("Close", "Resume"));
+        var go = Popup("UnlockPopup", null, PopUp.PopupTypes.Settings,
+            ("UnlockOnAd", "WatchVideo"), ("UnlockByFb", "UnlockOnFbSharing"), ("UnlockByRateUs", "UnlockOnRateUs"), ("Close", "Close"));
         var u = Add<UnlockPopup>(go);
         u._UnlockOnAd = Child(go, "UnlockOnAd");
         u._UnlockByFb = Child(go, "UnlockByFb");

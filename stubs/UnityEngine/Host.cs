@@ -360,14 +360,16 @@ namespace UnityEngine
 
         // ---- the frame ----
 
-        /// <summary>One frame of dt seconds of real time (scaled by Time.timeScale for the game).</summary>
-        public static void Step(float dt)
+        /// <summary>One frame of dt seconds of real time (scaled by Time.timeScale for the game). The
+        /// host's input (a click, a pointer) is handled first in the update, as the event system's is;
+        /// what it creates starts in the next frame.</summary>
+        public static void Step(float dt, Action input = null)
         {
             Time.Advance(dt);
             RunStarts();
             Physics.Step(objects.Where(g => !g.destroyed && g.activeInHierarchy).ToList());
+            try { input?.Invoke(); } catch (Exception e) { Fail(e); }
             foreach (var mb in Scripts()) if (mb.started && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "Update");
-            RunStarts();
             foreach (var co in coroutines.ToList())
                 if (!co.done && !co.endOfFrame && Time.frameCount >= co.resumeFrame && Time.time >= co.resumeTime) Advance(co);
             foreach (var inv in invokes.ToList())
