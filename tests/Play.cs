@@ -57,13 +57,24 @@ public abstract class Play : IDisposable
         Game.Wait(0.5f + wait);
     }
 
-    /// <summary>Holds fire on the nearest enemy for the given seconds, following it.</summary>
-    protected void ShootNearest(float seconds)
+    protected static System.Collections.Generic.List<GameObject> Enemies() =>
+        Host.Live().Where(g => g.activeInHierarchy && g.CompareTag(Tags.Enemy)).ToList();
+
+    protected static References Refs => Find<References>();
+
+    /// <summary>Waits until the condition holds, a frame at a time, for at most the given seconds.</summary>
+    protected static bool WaitFor(Func<bool> condition, float seconds)
     {
-        for (float t = 0; t < seconds; t += 0.1f)
+        for (float t = 0; t < seconds && !condition(); t += Game.FrameTime) Host.Step(Game.FrameTime);
+        return condition();
+    }
+
+    /// <summary>Holds fire on the nearest enemy, following it, for the given seconds or until done.</summary>
+    protected void ShootNearest(float seconds, Func<bool> done = null)
+    {
+        for (float t = 0; t < seconds && (done == null || !done()); t += 0.1f)
         {
-            var enemy = Host.Live().Where(g => g.activeInHierarchy && g.CompareTag(Tags.Enemy))
-                .OrderBy(g => g.transform.position.x).FirstOrDefault();
+            var enemy = Enemies().OrderBy(g => g.transform.position.x).FirstOrDefault();
             if (enemy == null) Run("up FireArea");
             else
             {
