@@ -42,15 +42,12 @@ public static partial class Scenes
                 point.transform.rotation = Quaternion.Euler(0, 90, 0);
                 return point.transform;
             }).ToList();
-            w.PlayerSpawnPoint = Obj("PlayerSpawnPoint", waves.transform, -6).transform;
             w._EnemiesPerLevel = Plan.Select((plan, level) => new EnemyWaveSystem.TotalEnemiesPerLevel
             {
-                Levelno = (level + 1).ToString(),
                 Boss = plan.EndsWith("*") ? enemies["Drone"] : null,
                 EnemyToBeUnlocked = Unlocks[level] != null ? enemies[Unlocks[level]] : null,
-                EnemyWavesPerLevel = plan.TrimEnd('*').Split('|').Select((wave, n) => new EnemyWaveSystem.EnemyWaves
+                EnemyWavesPerLevel = plan.TrimEnd('*').Split('|').Select(wave => new EnemyWaveSystem.EnemyWaves
                 {
-                    Waveno = (n + 1).ToString(),
                     Enemies = wave.Select((kind, j) => new EnemyWaveSystem.EnemyWithPos
                     {
                         _Enemy = enemies[Kinds[kind]], EnemySpawnPos = j == 2 ? "-1" : j.ToString(), SpawnDelay = j == 0 ? 1 : 2
@@ -60,12 +57,7 @@ public static partial class Scenes
         });
 
         var angles = Obj("PlayerCameraAngles");
-        references._CameraAngles = Add<PlayerCameraAngles>(angles, a =>
-        {
-            a.LeftSideCamera = Obj("LeftSideCamera", angles.transform, -4, 1, -8).transform;
-            a.RightSideCamera = Obj("RightSideCamera", angles.transform, 4, 1, -8).transform;
-            a.FarCamera = Obj("FarCamera", angles.transform, 0, 1, -10).transform;
-        });
+        references._CameraAngles = Add<PlayerCameraAngles>(angles, a => a.FarCamera = Obj("FarCamera", angles.transform, 0, 1, -10).transform);
         references._BoosterController = Boosters();
 
         references.PlayerParent = Obj("PlayerParent");
@@ -91,10 +83,8 @@ public static partial class Scenes
         hud.PlayerHealthBar = Picture(t, "HealthBar");
         Btn(t, "Pause", hud, "OnPauseBtn");
         hud.QuickReloadRemainingText = Label(Btn(t, "QuickReload", hud, "QuickRecharge").transform, "QuickReloads");
-        hud.SelectedGun = Btn(t, "SelectedGun", hud, "SelectedGunBtnClick");
+        Btn(t, "SelectedGun", hud, "SelectedGunBtnClick");
         Btn(t, "ChangeGun", hud, "ChangeGun");
-        hud.GunImageContainer = Picture(t, "GunImage");
-        hud.GunSprites = Constants.GunNames.Select(gun => new Sprite(gun)).ToArray();
         hud.secondGunPos = new Vector2(-560, -150);
         hud.thirdGunPos = new Vector2(-560, -250);
         hud.AllGuns = new GameObject[Constants.TOTAL_GUNS];
@@ -263,7 +253,7 @@ public static partial class Scenes
             go.GetComponent<Rigidbody>().isKinematic = false;
             Standing(go);
             Add<EnemyMovement>(go, m => m.speed = bike ? 3 : 1.5f);
-            Add<EnemyHealth>(go, h => h.DeathEffect = death);
+            Add<EnemyHealth>(go);
             var muzzle = Obj("GunPoint", go.transform, 0, 1, -1);
             var fire = Add<EnemyFire>(go, f =>
             {
@@ -284,7 +274,7 @@ public static partial class Scenes
         wolf.GetComponent<Animator>().AddState("PlayerDeath", "PlayerDeath", true, Clip("Howl", 2));
         Standing(wolf);
         Add<AudioSource>(wolf);
-        Add<EnemyHealth>(wolf, h => h.DeathEffect = death);
+        Add<EnemyHealth>(wolf);
         Add<AnimalController>(wolf, a =>
         {
             a._Anim = wolf.GetComponent<Animator>();

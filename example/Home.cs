@@ -101,13 +101,11 @@ public static partial class Scenes
     /// <summary>A rate-of-fire entry per upgrade level: faster animation and a shorter delay.</summary>
     static void RatesOfFire(GunUpgradeController u)
     {
-        List<GunUpgradeController.Gun> Levels(int gun, float delay) => Enumerable.Range(1, 10).Select(level => new GunUpgradeController.Gun
-        {
-            name = Constants.GunNames[gun] + " " + level, AnimSpeed = 1 + 0.1f * (level - 1), BulletyDelay = delay / (1 + 0.1f * (level - 1))
-        }).ToList();
-        u.DefaultGun = Levels(0, 0.5f);
-        u.GreenGun = Levels(1, 0.3f);
-        u.ElectricGun = Levels(2, 1f);
-        u.RocketGun = Levels(3, 1.5f);
+        List<GunUpgradeController.Gun> Levels(float delay) => Enumerable.Range(0, 10)
+            .Select(k => new GunUpgradeController.Gun { AnimSpeed = 1 + 0.1f * k, BulletyDelay = delay / (1 + 0.1f * k) }).ToList();
+        u.DefaultGun = Levels(0.5f);
+        u.GreenGun = Levels(0.3f);
+        u.ElectricGun = Levels(1f);
+        u.RocketGun = Levels(1.5f);
     }
 }

@@ -177,7 +177,7 @@ public static partial class Scenes
         Btn(t, "Store", m, "onBtnClick", "Store");
         Btn(t, "Back", m, "onBtnClick", "back");
         m.PlayerSelectionParent = Obj("PlayerSelectionParent", t, tag: Tags.PlayerSelectionParent);
-        foreach (var player in Constants.PlayerNames) m.playerList.Add(Obj(player.Replace(" ", ""), m.PlayerSelectionParent.transform));
+        foreach (var player in Constants.PlayerNames) Obj(player.Replace(" ", ""), m.PlayerSelectionParent.transform);
         return go;
     }
 
@@ -216,11 +216,8 @@ public static partial class Scenes
         var p = panel.transform;
         Add<WeaponManager>(panel, w => w._AllWeaponStats = Constants.GunNames.Select((gun, i) => new WeaponManager.WeaponPrice
         {
-            WeaponName = gun,
-            WeaponStats = Enumerable.Range(0, Constants.MaxGunUpgrade).Select(k => new WeaponManager.WeaponDamage
-            {
-                UpgradeNo = (k + 1).ToString(), WeaponUpgradePrice = (i + 1) * (100 + 50 * k), PerWeaponDamage = k + 1
-            }).ToList()
+            WeaponStats = Enumerable.Range(0, Constants.MaxGunUpgrade)
+                .Select(k => new WeaponManager.WeaponDamage { WeaponUpgradePrice = (i + 1) * (100 + 50 * k) }).ToList()
         }).ToList());
         var slots = Add<SelectedWeaponsManager>(panel);
         slots.AllWeaponSprites = Constants.GunNames.Select(gun => new Sprite(gun)).ToList();

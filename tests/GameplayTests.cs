@@ -127,7 +127,8 @@ public class GameplayTests : Play
 
         Assert.Equal(Constants.MaxAmmoPerGun[1] - spent, UserPrefs.GunAmmoArray[1]);
         Game.Wait(0.1f);
-        Assert.Equal("Idle", Refs.Player.GetComponent<Animator>().CurrentState);
+        Assert.True(Refs.Player.GetComponent<Animator>().GetBool("Idle"));
+        Assert.False(Refs.Player.GetComponent<Animator>().GetBool("Reload"));
         Assert.True(Played("SMGReload"));
     }
 
@@ -139,8 +140,9 @@ public class GameplayTests : Play
         UserPrefs.CurrentAvailableBullets[0] = 1;
         Run("down FireArea 1100 650");
         Assert.True(WaitFor(() => UserPrefs.CurrentAvailableBullets[0] == 0, 1));
-        Assert.True(WaitFor(() => Refs.Player.GetComponent<Animator>().CurrentState == "Reload", 1));
-        Assert.True(WaitFor(() => Refs.Player.GetComponent<Animator>().CurrentState == "Shoot", 1));
+        var animator = Refs.Player.GetComponent<Animator>();
+        Assert.True(WaitFor(() => animator.GetBool("Reload"), 1));
+        Assert.True(WaitFor(() => animator.GetBool("Shoot") && UserPrefs.CurrentAvailableBullets[0] > 0, 1));
         Run("up FireArea");
     }
 

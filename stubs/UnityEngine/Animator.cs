@@ -82,8 +82,6 @@ namespace UnityEngine
             return s;
         }
 
-        public string CurrentState => current?.name;
-
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public void SetFloat(string name, float value) => floats[name] = value;

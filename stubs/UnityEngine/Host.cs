@@ -57,7 +57,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs f with the lifecycle held back, as while a scene or prefab asset is read.</summary>
-        public static T Build<T>(Func<T> f)
+        static T Build<T>(Func<T> f)
         {
             building++;
             try { return f(); } finally { building--; }
@@ -213,7 +213,7 @@ namespace UnityEngine
             var isRect = src.transform is RectTransform;
             var go = new GameObject(src.name, isRect ? new[] { typeof(RectTransform) } : Type.EmptyTypes)
             {
-                tag = src.tag, layer = src.layer, m_Active = src.m_Active, hideFlags = src.hideFlags
+                tag = src.tag, m_Active = src.m_Active, hideFlags = src.hideFlags
             };
             map[src] = go;
             map[src.transform] = go.transform;
@@ -221,7 +221,7 @@ namespace UnityEngine
             go.transform.localRotation = src.transform.localRotation;
             foreach (var c in src.components.Where(c => !(c is Transform)))
                 map[c] = go.AddComponent(c.GetType());
-            foreach (Transform child in src.transform)
+            foreach (var child in src.transform.children.ToList())
                 CloneTree(child.gameObject, map).transform.SetParent(go.transform, false);
             return go;
         }
@@ -233,7 +233,7 @@ namespace UnityEngine
             for (var type = src.GetType(); type != null && type != typeof(Component) && type != typeof(object); type = type.BaseType)
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
                     if (TryCloneValue(f.GetValue(src), map, out var v)) f.SetValue(dst, v);
                 }
         }
@@ -394,10 +394,9 @@ namespace UnityEngine
                 pendingLoad.progress = Math.Min(1f, pendingLoad.progress + 0.3f);
                 if (pendingLoad.progress >= 1f)
                 {
-                    var load = pendingLoad;
+                    int index = pendingLoad.buildIndex;
                     pendingLoad = null;
-                    LoadScene(load.buildIndex);
-                    load.isDone = true;
+                    LoadScene(index);
                 }
             }
         }

@@ -163,11 +163,8 @@ namespace UnityEngine
         public bool mute, loop, playOnAwake = true;
         public float spatialBlend;
         public readonly List<AudioClip> played = new List<AudioClip>();
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = clip != null; if (clip) played.Add(clip); }
+        public void Play() { if (clip) played.Add(clip); }
         public void PlayOneShot(AudioClip c) { if (c) played.Add(c); }
-        public void Stop() => isPlaying = false;
     }
 
     public enum TextureFormat { RGB24 }
@@ -230,7 +227,6 @@ namespace UnityEngine
     {
         internal int buildIndex;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
     }
 }
 

@@ -31,17 +31,14 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public float mass = 1;
-        /// <summary>A force applied over one physics step of 0.02 s.</summary>
-        public void AddForce(Vector3 force) => velocity += force / mass * 0.02f;
+        /// <summary>A force on a body of mass 1, applied over one physics step of 0.02 s.</summary>
+        public void AddForce(Vector3 force) => velocity += force * 0.02f;
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
-        public Transform transform => collider.transform;
     }
 
     public struct ContactPoint
@@ -53,7 +50,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public ContactPoint[] contacts;
-        public GameObject gameObject => collider.gameObject;
     }
 
     public static class Physics
@@ -72,7 +68,7 @@ namespace UnityEngine
                 if (Slab(ray, min, max, out float d) && d <= best)
                 {
                     best = d;
-                    hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+                    hit = new RaycastHit { collider = c, point = ray.GetPoint(d) };
                 }
             }
             return hit.collider != null;
