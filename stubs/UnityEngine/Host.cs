@@ -74,7 +74,9 @@ namespace UnityEngine
         /// <summary>Destroys everything, even objects kept across scenes: a fresh start for a test.</summary>
         public static void Reset()
         {
-            foreach (var g in objects.Where(g => g.transform.parent is null).ToList()) DestroyNow(g);
+            // A script's OnDisable may make a singleton anew while everything goes, so this repeats.
+            for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
+                foreach (var g in objects.Where(g => g.transform.parent is null).ToList()) DestroyNow(g);
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); timedDestroys.Clear();
             pendingLoad = null; activeScene = -1; Errors.Clear();
             Time.Reset(); Input.Reset();
