@@ -11,8 +11,8 @@ public static partial class Scenes
     {
         { 'Z', "Zombie" }, { 'F', "FastZombie" }, { 'S', "Shooter" }, { 'B', "BikeRider" }, { 'W', "Wolf" }
     };
-    /// <summary>The enemy each level brings in first, which the level-complete popup announces.</summary>
-    static readonly string[] Unlocks = { null, "FastZombie", "Shooter", "BikeRider", "Wolf", "Drone", null, null, null, null };
+    /// <summary>The enemy that the level after each brings in first, which its level-complete popup announces.</summary>
+    static readonly string[] Unlocks = { "FastZombie", "Shooter", "BikeRider", "Wolf", "Drone", null, null, null, null, null };
 
     // ---- build index 2: gameplay ----
 
@@ -67,8 +67,8 @@ public static partial class Scenes
             Add<BoxCollider>(Obj(side, null, x, 1, 0, side), b => { b.isTrigger = true; b.size = new Vector3(0.5f, 4, 4); });
         Add<BoxCollider>(Obj("Background", null, 0, 2, 6, Tags.Background), b => b.size = new Vector3(40, 20, 1));
 
-        // The level's boss stands in the scene, as the level asset holds it.
-        var boss = references._EnemyWaveSys._EnemiesPerLevel[Constants.selectedLevel].Boss;
+        // The level's boss stands in the scene, as the level asset holds it; a level past the data has none.
+        var boss = references._EnemyWaveSys._EnemiesPerLevel.ElementAtOrDefault(Constants.selectedLevel)?.Boss;
         if (boss) Object.Instantiate(boss, new Vector3(4, 3, 1), Quaternion.identity);
     }
 

@@ -128,7 +128,7 @@ public static class Game
         var camera = Camera.main;
         foreach (var go in Host.Live().Where(g => g.activeInHierarchy && (g.CompareTag(Tags.Enemy) || g.CompareTag(Tags.Booster) || g.CompareTag(Tags.player))))
         {
-            var at = camera.WorldToScreenPoint(go.transform.position + Vector3.up);
+            var at = camera.WorldToScreenPoint(go.transform.position + (go.GetComponent<BoxCollider>()?.center ?? Vector3.zero));
             var health = go.GetComponent<HealthBar>() != null ? $", health {go.GetComponent<HealthBar>()._Health:0}"
                 : go.GetComponent<PlayerHealth>() != null ? $", health {go.GetComponent<PlayerHealth>().health:0}" : "";
             sb.AppendLine($"  {go.name.Replace("(Clone)", "")} at {at.x:0} {at.y:0}{health}");

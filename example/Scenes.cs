@@ -139,9 +139,12 @@ public static partial class Scenes
         return m;
     }
 
-    static GameObject Popup(string name, string tag, PopUp.PopupTypes type, params (string button, string id)[] buttons)
+    static GameObject Popup(string name, string tag, PopUp.PopupTypes type, params (string button, string id)[] buttons) =>
+        Popup(Canvas(name, tag), type, buttons);
+
+    /// <summary>PopUp goes on after the components that the prefab holds above it.</summary>
+    static GameObject Popup(GameObject go, PopUp.PopupTypes type, params (string button, string id)[] buttons)
     {
-        var go = Canvas(name, tag);
         var popup = Add<PopUp>(go, p => p.currentPopupType = type);
         foreach (var (button, id) in buttons) Btn(go.transform, button, popup, "OnButtonPress", id);
         return go;
@@ -152,7 +155,6 @@ public static partial class Scenes
         var go = Canvas("MainMenu", Tags.MainMenu);
         var menu = Add<MainMenu>(go);
         Add<AssignCameraTarget>(go);
-        Label(go.transform, "Title", "Swamp Shooter");
         Btn(go.transform, "Characters", menu, "onBtnClick", "PlayerSelectionMenu");
         Btn(go.transform, "Shop", menu, "onBtnClick", "GunSelectionMenu");
         return go;
@@ -334,14 +336,8 @@ public static partial class Scenes
 
     static GameObject LevelComplete()
     {
-        var go = Popup("LevelComplete", Tags.LevelComplete, PopUp.PopupTypes.LevelComplete, ("Next", "Next"), ("Reload", "Restart"),
-            ("Home", "Home"), ("DoubleCoins", "DoubleCoins"), ("Upgrade", "Upgrade"), ("RateGame", "Enjoying"));
-        Add<LevelCompleteBtns>(go, b =>
-        {
-            b._NextBtn = Child(go, "Next");
-            b._ReloadBtn = Child(go, "Reload");
-            b._HomeBtn = Child(go, "Home");
-        });
+        // EnemyUnlockedUI is placed above PopUp, so it starts first and reads the level just completed.
+        var go = Canvas("LevelComplete", Tags.LevelComplete);
         var unlocked = Ui("EnemyUnlocked", go.transform);
         Label(unlocked.transform, "NewEnemy", "New enemy ahead!");
         Add<EnemyUnlockedUI>(go, e =>
@@ -349,6 +345,14 @@ public static partial class Scenes
             e.ImageContainer = Picture(unlocked.transform, "EnemyImage");
             e.ImageArray = Unlocks.Select((enemy, i) => new Sprite(enemy ?? "Level" + i)).ToArray();
             e.LevelCompleteText = Label(go.transform, "LevelCompleteText", "Level complete! +" + Constants.levelCompleteReward).gameObject;
+        });
+        Popup(go, PopUp.PopupTypes.LevelComplete, ("Next", "Next"), ("Reload", "Restart"),
+            ("Home", "Home"), ("DoubleCoins", "DoubleCoins"), ("Upgrade", "Upgrade"), ("RateGame", "Enjoying"));
+        Add<LevelCompleteBtns>(go, b =>
+        {
+            b._NextBtn = Child(go, "Next");
+            b._ReloadBtn = Child(go, "Reload");
+            b._HomeBtn = Child(go, "Home");
         });
         return go;
     }

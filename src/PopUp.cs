@@ -34,8 +34,8 @@ public class PopUp : MonoBehaviour
             // example, finishing index 2 makes selectedLevel 3.
             SetCurrentLevel();
 
-            // On the last level of the episode there is no next level, so the next button is hidden
-            if (Constants.selectedLevel.Equals(Constants.levelsPerEpisode - 1))
+            // After the last level of the episode there is no next level, so the next button is hidden
+            if (Constants.selectedLevel.Equals(Constants.levelsPerEpisode))
             {
                 GetComponent<LevelCompleteBtns>()._NextBtn.SetActive(false);
                 GetComponent<LevelCompleteBtns>()._HomeBtn.GetComponent<RectTransform>().anchoredPosition = new Vector3(-84f, 65.93289f, 0f);

@@ -13,6 +13,9 @@ public class ShowOnHomeOptions : MonoBehaviour{
     /// </summary>
     private void OnEnable()
     {
+        // Upgrade on a level-end popup skips the main menu and opens the gun shop.
+        if (Constants.skipmainmneu)
+            Variables._ShowOnHomeOptions = Variables.WhatToShowOnHome.Shop;
         switch (Variables._ShowOnHomeOptions)
         {
             case Variables.WhatToShowOnHome.MainMenu:

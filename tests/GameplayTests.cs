@@ -240,6 +240,10 @@ public class GameplayTests : Play
         Assert.True(WaitFor(() => Refs._PlayerHealth.health < 1000, 3));
         Assert.Equal(x, shooter.transform.position.x);
         Assert.Equal(shooter.bulletPosition.gameObject, Refs._playerController._currentGun.GunTarget);
+
+        shooter.GetComponent<HealthBar>().ReduceHealth(20);
+        var fired = Host.Live().Where(g => g.GetComponent<HitEffect>()).ToList();
+        Assert.False(WaitFor(() => Host.Live().Any(g => g.GetComponent<HitEffect>() && !fired.Contains(g)), 3));
     }
 
     [Fact]
@@ -276,6 +280,12 @@ public class GameplayTests : Play
         Assert.True(Camera.main.GetComponent<CameraShaker>().shaketrue);
         Assert.Equal(0.5f, BleedBehavior.BloodAmount);
         Assert.Contains(wolf.GetComponent<AudioSource>().played, c => c.name == "WolfBite");
+
+        // A second wolf, killed as it runs, reaches the player and never attacks.
+        var dead = Object.Instantiate(Refs._EnemyWaveSys._EnemiesPerLevel[4].EnemyWavesPerLevel[0].Enemies[0]._Enemy, new Vector3(-3, 0, 0), Quaternion.identity);
+        Game.Wait(0.1f);
+        dead.GetComponent<HealthBar>().ReduceHealth(20);
+        Assert.False(WaitFor(() => dead != null && dead.GetComponent<Animator>().GetBool("Attack"), 2));
     }
 
     [Fact]
@@ -347,13 +357,13 @@ public class GameplayTests : Play
     }
 
     [Fact]
-    public void TheNextButtonIsHiddenWhenTheEpisodesLastLevelIsNext()
+    public void TheNextButtonIsHiddenAfterTheEpisodesLastLevel()
     {
-        Launch(() => UserPrefs.currentLevel = Constants.levelsPerEpisode - 2);
-        PlayLevel(Constants.levelsPerEpisode - 2);
+        Launch(() => UserPrefs.currentLevel = Constants.levelsPerEpisode - 1);
+        PlayLevel(Constants.levelsPerEpisode - 1);
         Refs.ShowLevelComplete(0);
         Game.Wait(0.1f);
-        Assert.Equal(Constants.levelsPerEpisode - 1, Constants.selectedLevel);
+        Assert.Equal(Constants.levelsPerEpisode, Constants.selectedLevel);
         Assert.Null(Named("Next"));
         Assert.NotNull(Named("LevelCompleteText"));
     }
@@ -370,8 +380,8 @@ public class GameplayTests : Play
         Assert.InRange(Time.time - start, 19.5f, 45);
         var booster = Tagged(Tags.Booster);
         Assert.Equal("ReloadBooster(Clone)", booster.name);
-        var at = Camera.main.WorldToScreenPoint(booster.transform.position);
-        Run($"down FireArea {at.x} {at.y}", "up FireArea");
+        var at = System.Text.RegularExpressions.Regex.Match(Run("show"), "ReloadBooster at (.+)\n").Groups[1].Value;
+        Run($"down FireArea {at}", "up FireArea");
         Assert.False(Variables.shouldFire);
         var from = booster.transform.position;
         Game.Wait(0.5f);

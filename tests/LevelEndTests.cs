@@ -44,7 +44,8 @@ public class LevelEndTests : Play
         Run("press Pause", "press Skip", "press Upgrade");
         Game.Wait(0.5f);
         Assert.Equal(Constants.MainMenu, Host.ActiveScene);
-        Assert.True(Constants.skipmainmneu);
+        Assert.NotNull(Tagged(Tags.GunSelectionMenu));
+        Assert.Null(Tagged(Tags.MainMenu));
         Assert.Equal(GameManager.GameState.MAINMENU, GameManager.Instance._gameState);
         Assert.Equal(1, Time.timeScale);
     }

@@ -22,11 +22,12 @@ public abstract class Play : IDisposable
         Console.SetError(Log);
         Console.SetOut(Log);
         Host.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "swamp-shooter-tests", Guid.NewGuid().ToString("N"));
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "shooter-tests", Guid.NewGuid().ToString("N"));
         Application.openedURLs.Clear();
         foreach (var f in typeof(Variables).GetFields(BindingFlags.Public | BindingFlags.Static))
             f.SetValue(null, Activator.CreateInstance(f.FieldType));
         Constants.selectedLevel = Constants.selectedGun = 0;
+        Constants.skipmainmneu = false;
         UserPrefs.Load();
         UnityEngine.Random.InitState(1);
     }
