@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -380,7 +381,7 @@ public class GameplayTests : Play
         Assert.InRange(Time.time - start, 19.5f, 45);
         var booster = Tagged(Tags.Booster);
         Assert.Equal("ReloadBooster(Clone)", booster.name);
-        var at = System.Text.RegularExpressions.Regex.Match(Run("show"), "ReloadBooster at (.+)\n").Groups[1].Value;
+        var at = Regex.Match(Run("show"), "ReloadBooster at (.+)\n").Groups[1].Value;
         Run($"down FireArea {at}", "up FireArea");
         Assert.False(Variables.shouldFire);
         var from = booster.transform.position;
