@@ -109,6 +109,7 @@ public class AnimalController : MonoBehaviour
     EnemyHealth _EnemyHealth;
     private void OnPlayerDeath()
     {
+        isEnemyMoving = false;
         if (_Anim)
         {
             this.Idle();

@@ -253,6 +253,7 @@ public class EnemyWaveSystem : MonoBehaviour
             dummy.transform.position = EnemySpawningPos[EnemyPos].position;
             dummy.transform.rotation = EnemySpawningPos[EnemyPos].rotation;
             NewEnemy = Instantiate(_EnemiesPerLevel[Constants.selectedLevel].EnemyWavesPerLevel[currentWave].Enemies[TotalEnemiesThisWave - RemainingEnemies]._Enemy, dummy.transform.position, dummy.transform.rotation);
+            Destroy(dummy);
         }
         else
         {
@@ -260,6 +261,7 @@ public class EnemyWaveSystem : MonoBehaviour
             dummy.transform.position = EnemySpawningPos[2].position;
             dummy.transform.rotation = EnemySpawningPos[2].rotation;
             NewEnemy = Instantiate(_EnemiesPerLevel[Constants.selectedLevel].EnemyWavesPerLevel[currentWave].Enemies[TotalEnemiesThisWave - RemainingEnemies]._Enemy, dummy.transform.position, dummy.transform.rotation);
+            Destroy(dummy);
 
         }
 		NewEnemy.GetComponent<EnemyAttackManager>().shouldMove = true;

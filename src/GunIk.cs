@@ -11,8 +11,9 @@ public class GunIk : StateMachineBehaviour {
     }
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        // This is set directly, unlike the delayed enable. If the state exits within 0.05 s, the
-        // pending coroutine turns IK back on afterwards.
+        // This is set directly, unlike the delayed enable. A pending enable is stopped first, so a
+        // state exited within 0.05 s leaves IK off.
+        animator.GetComponent<GunSelectionController>().StopAllCoroutines();
         animator.GetComponent<GunSelectionController>().isIk = false;
     }
 

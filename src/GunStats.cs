@@ -169,6 +169,8 @@ public class GunStats : MonoBehaviour
     //Upgrade ammunition
     public void UpgradeAmmo()
     {
+        if (UserPrefs.GunAmmoArray[Constants.selectedGun] >= Constants.MaxAmmoPerGun[Constants.selectedGun])
+            return;
         if (EnoughCoins(50))
         {
             if (UserPrefs.GunAmmoArray[Constants.selectedGun] < Constants.MaxAmmoPerGun[Constants.selectedGun])

@@ -388,6 +388,7 @@ public class PopUp : MonoBehaviour
                 break;
 
             case "BuyAmmo":
+                Time.timeScale = 1;
                 SingletonForScripts<References>.Instance._playerController.RechargeAmmo();
 
                 Destroy(this.gameObject);

@@ -24,8 +24,8 @@ public class ScreenShot : MonoBehaviour
         yield return 0;
 
         var bytes = texture.EncodeToPNG();
-        Directory.CreateDirectory(Application.dataPath + "Desktop");
-        File.WriteAllBytes(Application.dataPath + "Desktop/testscreen-" + count + ".png", bytes);
+        Directory.CreateDirectory(Application.dataPath + "/Desktop");
+        File.WriteAllBytes(Application.dataPath + "/Desktop/testscreen-" + count + ".png", bytes);
 
         // Numbering restarts at 0 each run, so earlier files with the same name are overwritten.
         count++;

@@ -11,16 +11,17 @@ public class Shooting : MonoBehaviour
 {
     PlayerAnimController _animController;
     PlayerRefs _PlayerRefs;
+    GameObject _BackgroundPosRef;
 
     private void OnEnable()
     {
-        // Subscribed in OnEnable but removed only in OnDestroy, so a disable and re-enable adds a
-        // second subscription.
+        // Subscribed in OnEnable and removed in OnDisable, so a disable and re-enable keeps one
+        // subscription.
         EasyTouch.On_TouchStart += On_TouchStart;
         EasyTouch.On_TouchUp += On_TouchUp;
     }
 
-    private void OnDestroy()
+    private void OnDisable()
     {
         EasyTouch.On_TouchStart -= On_TouchStart;
         EasyTouch.On_TouchUp -= On_TouchUp;
@@ -78,9 +79,11 @@ public class Shooting : MonoBehaviour
                     }
                     else
                     {
-                        // For background hits a new marker object is made every frame while firing
-                        // and parented here, so markers pile up.
-                        GameObject obj = new GameObject();
+                        // For background hits one marker object is made and parented here, then
+                        // moved to each new aim point.
+                        if (!_BackgroundPosRef)
+                            _BackgroundPosRef = new GameObject();
+                        GameObject obj = _BackgroundPosRef;
                         obj.name = "Background Position Reference Object";
                         // Z is fixed at 1 so the aim point sits on a fixed plane.
                         obj.transform.position = new Vector3(actualPos.x, actualPos.y, 1);

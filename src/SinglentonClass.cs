@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Instance is resolved in order: the cached instance, then any scene object of type T, then a
-/// hidden new object. Awake keeps the first instance.
+/// hidden new object. Awake keeps the first instance, even one the getter has already found.
 /// </summary>
 public class SingeltonBase<T> : MonoBehaviour where T : Component
 {
@@ -40,7 +40,7 @@ public class SingeltonBase<T> : MonoBehaviour where T : Component
         {
             _instance = this as T;
         }
-        else
+        else if (_instance != this)
         {
             Destroy(gameObject);
         }

@@ -62,8 +62,8 @@ public class TouchDetection : MonoBehaviour
                 }
             }
 
-            // Only the first touch ending clears the flag.
-            if (theTouch.phase == TouchPhase.Ended) shouldFire = false;
+            // Only the first touch ending or being cancelled clears the flag.
+            if (theTouch.phase == TouchPhase.Ended || theTouch.phase == TouchPhase.Canceled) shouldFire = false;
         }
 
 

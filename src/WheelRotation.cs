@@ -23,7 +23,7 @@ public class WheelRotation : MonoBehaviour
 
         if (ShouldRotate)
         {
-            TempRotation = transform.rotation.x;
+            TempRotation = 0f;
             TempRotation += RotateVal;
             transform.Rotate(TempRotation, 0.0f, 0.0f);
         }

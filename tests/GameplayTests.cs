@@ -70,6 +70,8 @@ public class GameplayTests : Play
 
         Run("down FireArea 640 650");
         Assert.Equal("Background Position Reference Object", Refs.Player.GetComponent<GunController>().TargetPos.name);
+        Game.Wait(0.3f);
+        Assert.Single(Host.Live(), g => g.name == "Background Position Reference Object");
         Run("up FireArea");
         Assert.False(Variables.shouldFire);
         Game.Wait(0.5f);
@@ -155,7 +157,7 @@ public class GameplayTests : Play
             UserPrefs.GunUnlockArray[1] = true;
             UserPrefs.currentGun = UserPrefs.secondGun = 1;
             UserPrefs.GunAmmoArray[1] = 0;
-            UserPrefs.totalCoins = 100;
+            UserPrefs.totalCoins = 10;
         });
         PlayLevel(0);
         Assert.True(Named("Gun1").activeSelf);
@@ -163,6 +165,12 @@ public class GameplayTests : Play
         Assert.Equal(0, Constants.selectedGun);
         Assert.Equal(0.5f, Constants.CurrentGunDamage);
 
+        // Short of coins, Buy opens OutOfCoins and play goes on.
+        Run("press SelectedGun", "press Buy");
+        Assert.NotNull(Tagged(Tags.OutOfCoins));
+        Assert.Equal(1, Time.timeScale);
+        Run("press Close");
+        UserPrefs.totalCoins = 100;
         Run("press SelectedGun");
         Assert.NotNull(Tagged(Tags.BuyAmmo));
         Assert.Equal(0, Time.timeScale);
@@ -287,6 +295,15 @@ public class GameplayTests : Play
         Game.Wait(0.1f);
         dead.GetComponent<HealthBar>().ReduceHealth(20);
         Assert.False(WaitFor(() => dead != null && dead.GetComponent<Animator>().GetBool("Attack"), 2));
+
+        // A wolf still running when the player dies stops where it is.
+        var running = Object.Instantiate(Refs._EnemyWaveSys._EnemiesPerLevel[4].EnemyWavesPerLevel[0].Enemies[0]._Enemy, new Vector3(6, 0, 0), Quaternion.identity);
+        Game.Wait(0.1f);
+        Refs._PlayerHealth.ReduceHealth(1000);
+        var at = running.transform.position;
+        Game.Wait(1);
+        Assert.Equal(at, running.transform.position);
+        Assert.False(running.GetComponent<Animator>().GetBool("Attack"));
     }
 
     [Fact]

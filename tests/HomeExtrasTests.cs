@@ -41,7 +41,7 @@ public class HomeExtrasTests : Play
     {
         Launch();
         Run("key K");
-        var file = Application.dataPath + "Desktop/testscreen-0.png";
+        var file = Application.dataPath + "/Desktop/testscreen-0.png";
         Assert.True(File.Exists(file));
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(file).Take(4));
     }
