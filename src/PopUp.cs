@@ -404,6 +404,8 @@ public class PopUp : MonoBehaviour
     }
     private void ShowLevelCompletePopup()
     {
+        // The reopened popup's Start advances the level again, so it is stepped back first.
+        Constants.selectedLevel--;
         // Same 1-based level number as the DoubleCoins event.
         SingeltonBase<GAManager>.Instance.LogDesignEvent("GamePlay:LevelComplete:" + (Constants.selectedLevel + 1).ToString());
         SingeltonBase<SoundManager>.Instance.PlaySounds(SingeltonBase<SoundManager>.Instance._soundDatabase.levelCompleteSound);

@@ -34,6 +34,8 @@ public class LevelEndTests : Play
         Run("press NotNow");
         Assert.Null(Tagged(Tags.RateUs));
         Assert.NotNull(Tagged(Tags.LevelComplete));
+        Assert.Equal(1, Constants.selectedLevel);
+        Assert.Equal(1, UserPrefs.currentLevel);
     }
 
     [Fact]
