@@ -74,7 +74,7 @@ public class EnemyFire : MonoBehaviour {
 
 	void Fire()
     {
-        var Bullet = (GameObject)Instantiate(
+        var Bullet = Instantiate(
           bulletPrefab,
           bulletPosition.position, bulletPosition.rotation);
 
@@ -102,7 +102,7 @@ public class EnemyFire : MonoBehaviour {
     /// </summary>
     void PlayerFire() {
         if (Constants.selectedGun.Equals(0)) {
-            var Bullet = (GameObject)Instantiate(
+            var Bullet = Instantiate(
               bulletPrefab,
               bulletPosition.position, Quaternion.identity);
 
@@ -113,7 +113,7 @@ public class EnemyFire : MonoBehaviour {
             if (UserPrefs.GunAmmoArray[1] > 0) {
                 UserPrefs.GunAmmoArray[1]--;
                 UserPrefs.SaveAmmo();
-                var Bullet1 = (GameObject)Instantiate(
+                var Bullet1 = Instantiate(
                      bulletPrefab,
                      bulletPosition.position, Quaternion.identity);
 
@@ -150,7 +150,7 @@ public class EnemyFire : MonoBehaviour {
     void FireElectricShot() {
         Debug.Log("Fire Electric Shot");
         if (GunTarget) {
-            var Bullet = (GameObject)Instantiate(
+            var Bullet = Instantiate(
                  Projectile,
                  bulletPosition.position, this.Projectile.transform.rotation);
             Bullet.GetComponent<EffectSettings>().Target = GunTarget;
@@ -158,7 +158,7 @@ public class EnemyFire : MonoBehaviour {
         }
         else
         {
-            var Bullet = (GameObject)Instantiate(
+            var Bullet = Instantiate(
                  Projectile,
                  bulletPosition.position, this.Projectile.transform.rotation);
 
@@ -173,7 +173,7 @@ public class EnemyFire : MonoBehaviour {
     void FireBazookaShot()
     {
         if (GunTarget) {
-            var Bullet = (GameObject)Instantiate(
+            var Bullet = Instantiate(
              Projectile,
              bulletPosition.position, this.Projectile.transform.rotation);
             Bullet.GetComponent<EffectSettings>().Target = GunTarget;

@@ -77,8 +77,8 @@ public class GunStats : MonoBehaviour
         // fills 0.4.
         RateOfFireProgress.fillAmount = (float)(UserPrefs.RateOfFire[Constants.selectedGun]) / 10f;
         BulletDamageProgress.fillAmount = (float)(UserPrefs.BulletDamage[Constants.selectedGun]) / 10f;
-        RateOfFirePrice.text = ReturnPriceString(UserPrefs.RateOfFire[Constants.selectedGun]).ToString();
-        BulletDamagePrice.text = ReturnPriceString(UserPrefs.BulletDamage[Constants.selectedGun]).ToString();
+        RateOfFirePrice.text = ReturnPriceString(UserPrefs.RateOfFire[Constants.selectedGun]);
+        BulletDamagePrice.text = ReturnPriceString(UserPrefs.BulletDamage[Constants.selectedGun]);
         AmmoPrice.text = 50.ToString();
         maxAllPrice.text = maxAllPrices[Constants.selectedGun].ToString();
         // IsAllUpgraded reads the price labels set just above, so those labels must be written

@@ -136,7 +136,7 @@ public class Hud : MonoBehaviour
     public void UpdatePlayerHealthBar(float health)
     {
         // Health is on a 0 to 100 scale, so 75 gives a fill of 0.75.
-        PlayerHealthBar.fillAmount = (float)health / (float)100;
+        PlayerHealthBar.fillAmount = health / 100f;
     }
 
     public void DefaultGunBtnClick()
@@ -344,7 +344,7 @@ public class Hud : MonoBehaviour
             Time.timeScale = 0;
             /////////////////// GameAnalytics designEvent
             SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerSelectionMenu:GunSelectionMenu:ExplosiveMenu");
-            GameObject gunSelectionMenu = Instantiate(SingeltonBase<GameManager>.Instance._menusDatabase.GunSelectionMenu) as GameObject;
+            GameObject gunSelectionMenu = Instantiate(SingeltonBase<GameManager>.Instance._menusDatabase.GunSelectionMenu);
             gunSelectionMenu.GetComponent<GunSelectionMenu>().OnShopBtnClick("explosive");
         }
     }

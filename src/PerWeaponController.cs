@@ -80,7 +80,7 @@ public class PerWeaponController : MonoBehaviour {
 	public void UpdateGunUpgradePrice(){
 
 		// Only logs; the price lookup below still dereferences _WeaponManager.
-		if (!(bool)_WeaponManager) {
+		if (!_WeaponManager) {
 			Debug.Log ("Weapon Manager not found");
 		}
 

@@ -24,22 +24,22 @@ public class PlayerAnimController : MonoBehaviour
     /// </summary>
     public void Idle()
     {
-        anim.SetFloat("IdleVal", (float)Constants.selectedGun);
+        anim.SetFloat("IdleVal", Constants.selectedGun);
         anim.SetBool("Idle", true);
 
         anim.SetBool("Shoot", false);
         anim.SetBool("Reload", false);
-        anim.SetFloat("ReloadVal", (float)Constants.selectedGun);
-        anim.SetFloat("ShootVal", (float)Constants.selectedGun);
+        anim.SetFloat("ReloadVal", Constants.selectedGun);
+        anim.SetFloat("ShootVal", Constants.selectedGun);
     }
 
     public void Fire()
     {
-        anim.SetFloat("ShootVal", (float)Constants.selectedGun);
+        anim.SetFloat("ShootVal", Constants.selectedGun);
         anim.SetBool("Shoot", true);
 
-        anim.SetFloat("IdleVal", (float)Constants.selectedGun);
-        anim.SetFloat("ReloadVal", (float)Constants.selectedGun);
+        anim.SetFloat("IdleVal", Constants.selectedGun);
+        anim.SetFloat("ReloadVal", Constants.selectedGun);
 
         anim.SetBool("Reload", false);
         anim.SetBool("Idle", false);
@@ -61,13 +61,13 @@ public class PlayerAnimController : MonoBehaviour
 
     public void Reload()
     {
-        anim.SetFloat("ReloadVal", (float)Constants.selectedGun);
+        anim.SetFloat("ReloadVal", Constants.selectedGun);
         anim.SetBool("Reload", true);
 
         anim.SetBool("Shoot", false);
         anim.SetBool("Idle", false);
 
-        anim.SetFloat("IdleVal", (float)Constants.selectedGun);
-        anim.SetFloat("ShootVal", (float)Constants.selectedGun);
+        anim.SetFloat("IdleVal", Constants.selectedGun);
+        anim.SetFloat("ShootVal", Constants.selectedGun);
     }
 }

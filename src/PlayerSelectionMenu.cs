@@ -55,7 +55,7 @@ public class PlayerSelectionMenu : MonoBehaviour
         _PlayerName.text = Constants.PlayerNames[selectedPlayer];
         // Constants.PlayerHealth is on a 0-100 scale; dividing by 100 maps it to the 0-1
         // fillAmount range, e.g. a health of 75 fills the bar to 0.75.
-        PlayerHealth.fillAmount = (float)Constants.PlayerHealth[selectedPlayer] / (float)100;
+        PlayerHealth.fillAmount = Constants.PlayerHealth[selectedPlayer] / 100f;
     }
 
     void OnEnable()
