@@ -158,7 +158,7 @@ public class EnemyFire : MonoBehaviour {
         }
         else
         {
-            var Bullet = Instantiate(
+            Instantiate(
                  Projectile,
                  bulletPosition.position, this.Projectile.transform.rotation);
 

@@ -249,19 +249,11 @@ public class EnemyWaveSystem : MonoBehaviour
         int EnemyPos = System.Convert.ToInt32(_EnemiesPerLevel[Constants.selectedLevel].EnemyWavesPerLevel[currentWave].Enemies[TotalEnemiesThisWave - RemainingEnemies].EnemySpawnPos);
         if (!EnemyPos.Equals(-1))
         {
-            GameObject dummy = new GameObject();
-            dummy.transform.position = EnemySpawningPos[EnemyPos].position;
-            dummy.transform.rotation = EnemySpawningPos[EnemyPos].rotation;
-            NewEnemy = Instantiate(_EnemiesPerLevel[Constants.selectedLevel].EnemyWavesPerLevel[currentWave].Enemies[TotalEnemiesThisWave - RemainingEnemies]._Enemy, dummy.transform.position, dummy.transform.rotation);
-            Destroy(dummy);
+            NewEnemy = Instantiate(_EnemiesPerLevel[Constants.selectedLevel].EnemyWavesPerLevel[currentWave].Enemies[TotalEnemiesThisWave - RemainingEnemies]._Enemy, EnemySpawningPos[EnemyPos].position, EnemySpawningPos[EnemyPos].rotation);
         }
         else
         {
-            GameObject dummy = new GameObject();
-            dummy.transform.position = EnemySpawningPos[2].position;
-            dummy.transform.rotation = EnemySpawningPos[2].rotation;
-            NewEnemy = Instantiate(_EnemiesPerLevel[Constants.selectedLevel].EnemyWavesPerLevel[currentWave].Enemies[TotalEnemiesThisWave - RemainingEnemies]._Enemy, dummy.transform.position, dummy.transform.rotation);
-            Destroy(dummy);
+            NewEnemy = Instantiate(_EnemiesPerLevel[Constants.selectedLevel].EnemyWavesPerLevel[currentWave].Enemies[TotalEnemiesThisWave - RemainingEnemies]._Enemy, EnemySpawningPos[2].position, EnemySpawningPos[2].rotation);
 
         }
 		NewEnemy.GetComponent<EnemyAttackManager>().shouldMove = true;

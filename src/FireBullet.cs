@@ -56,7 +56,7 @@ public class FireBullet : MonoBehaviour
 	    }
 	    else
 	    {
-            GameObject explosion = Instantiate(Projectile, bulletPosition.position, Projectile.transform.rotation);
+            Instantiate(Projectile, bulletPosition.position, Projectile.transform.rotation);
             cooldown = Time.time + attackSpeed;	    	
 	    }
 	}

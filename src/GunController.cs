@@ -52,7 +52,7 @@ public class GunController : MonoBehaviour {
             return;
 		
 	      GameObject bullet = Instantiate(BulletObject[Constants.selectedGun], BulletStartPos[Constants.selectedGun].position + transform.right * 0.3f, Quaternion.identity);
-		  GameObject m = Instantiate(MuzzleFlashes[Constants.selectedGun], BulletStartPos[Constants.selectedGun].position, Quaternion.identity);
+		  Instantiate(MuzzleFlashes[Constants.selectedGun], BulletStartPos[Constants.selectedGun].position, Quaternion.identity);
 	      if (bullet.GetComponent<MoveBullet>())
 	      {
 	          // Only the SMG and rocket branches reduce GunAmmoArray here. The pistol branch
@@ -140,7 +140,7 @@ public class GunController : MonoBehaviour {
 	{
             SingeltonBase<SoundManager>.Instance.PlaySounds(SingeltonBase<SoundManager>.Instance._soundDatabase.ShotGunShot);
             GameObject bullet = Instantiate(BulletObject[Constants.selectedGun], BulletStartPos[Constants.selectedGun].position + transform.right * 0.3f, Quaternion.identity);
-            GameObject m = Instantiate(MuzzleFlashes[Constants.selectedGun], BulletStartPos[Constants.selectedGun].position, Quaternion.identity);
+            Instantiate(MuzzleFlashes[Constants.selectedGun], BulletStartPos[Constants.selectedGun].position, Quaternion.identity);
             if (bullet.GetComponent<MoveBullet>())
             {   
                 bullet.GetComponent<MoveBullet>().target = TargetPos;

@@ -167,8 +167,7 @@ public class Hud : MonoBehaviour
     public void SelectGun(string val)
     {
         // Throws FormatException unless val is an integer string.
-        int currentGun = Convert.ToInt32(val);
-        Constants.selectedGun = currentGun;
+        Constants.selectedGun = Convert.ToInt32(val);
         SingletonForScripts<References>.Instance.Player.GetComponent<PlayerAnimController>().Idle();
         ShowUpdatedBullets();
     }

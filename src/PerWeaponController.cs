@@ -174,8 +174,7 @@ public class PerWeaponController : MonoBehaviour {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("GunSelectionMenu:RewardedVideo");
                 // The popup reads this type, so it must be set before the popup is instantiated.
                 Variables._rewardedAdType = Variables.RewardedType.GunUnlocked;
-                GameObject OutOfCoinsPopUp = SingeltonBase<GameManager>.Instance._menusDatabase.OutOfCoins;
-				Instantiate (OutOfCoinsPopUp);
+                Instantiate (SingeltonBase<GameManager>.Instance._menusDatabase.OutOfCoins);
 			}
 		} else {
 			//ERROR SOUND PLAY
@@ -202,8 +201,7 @@ public class PerWeaponController : MonoBehaviour {
 				SingeltonBase<SoundManager>.Instance.PlaySounds(SingeltonBase<SoundManager>.Instance._soundDatabase.Error);
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("GunSelectionMenu:RewardedVideo");
                 Variables._rewardedAdType = Variables.RewardedType.GunUnlocked;
-                GameObject OutOfCoinsPopUp = SingeltonBase<GameManager>.Instance._menusDatabase.OutOfCoins;
-				Instantiate (OutOfCoinsPopUp);
+                Instantiate (SingeltonBase<GameManager>.Instance._menusDatabase.OutOfCoins);
 			}
 
 		} else {
@@ -265,8 +263,7 @@ public class PerWeaponController : MonoBehaviour {
 			SingeltonBase<SoundManager>.Instance.PlaySounds(SingeltonBase<SoundManager>.Instance._soundDatabase.Error);
             SingeltonBase<GAManager>.Instance.LogDesignEvent ("GunSelectionMenu:RewardedVideo");
             Variables._rewardedAdType = Variables.RewardedType.GunUnlocked;
-            GameObject OutOfCoinsPopUp = SingeltonBase<GameManager>.Instance._menusDatabase.OutOfCoins;
-			Instantiate (OutOfCoinsPopUp);
+            Instantiate (SingeltonBase<GameManager>.Instance._menusDatabase.OutOfCoins);
 		}
 	}
 

@@ -83,12 +83,11 @@ public class Shooting : MonoBehaviour
                         // moved to each new aim point.
                         if (!_BackgroundPosRef)
                             _BackgroundPosRef = new GameObject();
-                        GameObject obj = _BackgroundPosRef;
-                        obj.name = "Background Position Reference Object";
+                        _BackgroundPosRef.name = "Background Position Reference Object";
                         // Z is fixed at 1 so the aim point sits on a fixed plane.
-                        obj.transform.position = new Vector3(actualPos.x, actualPos.y, 1);
-                        PlayerRefs.instance._GunController.TargetPos = obj.transform;
-                        obj.transform.parent = transform;
+                        _BackgroundPosRef.transform.position = new Vector3(actualPos.x, actualPos.y, 1);
+                        PlayerRefs.instance._GunController.TargetPos = _BackgroundPosRef.transform;
+                        _BackgroundPosRef.transform.parent = transform;
                     }
                     // The fire animation is only started if it isn't already playing, so it is not
                     // restarted every frame.

@@ -23,7 +23,6 @@ public class TouchDetector : MonoBehaviour
         var r = Camera.main.ScreenPointToRay(Input.mousePosition);
         if (Physics.Raycast(r, out var hit, 100))
         {
-            Vector3 p = hit.point;
             if (hit.collider.tag.Equals(Tags.Booster))
                 hit.collider.gameObject.GetComponent<BoosterManager>().OnBtnClick();
             else

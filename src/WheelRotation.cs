@@ -4,7 +4,6 @@ public class WheelRotation : MonoBehaviour
 {
     public bool ShouldRotate;
     public float RotateVal;
-    private float TempRotation;
     private EnemyMovement _EnemyMovement;
 
     // Start is called before the first frame update
@@ -23,9 +22,7 @@ public class WheelRotation : MonoBehaviour
 
         if (ShouldRotate)
         {
-            TempRotation = 0f;
-            TempRotation += RotateVal;
-            transform.Rotate(TempRotation, 0.0f, 0.0f);
+            transform.Rotate(RotateVal, 0.0f, 0.0f);
         }
     }
 
