@@ -101,7 +101,7 @@ public static partial class Scenes
     /// <summary>A rate-of-fire entry per upgrade level: faster animation and a shorter delay.</summary>
     static void RatesOfFire(GunUpgradeController u)
     {
-        List<GunUpgradeController.Gun> Levels(float delay) => Enumerable.Range(0, 10)
+        List<GunUpgradeController.Gun> Levels(float delay) => Enumerable.Range(0, Constants.MaxGunUpgrade)
             .Select(k => new GunUpgradeController.Gun { AnimSpeed = 1 + 0.1f * k, BulletyDelay = delay / (1 + 0.1f * k) }).ToList();
         u.DefaultGun = Levels(0.5f);
         u.GreenGun = Levels(0.3f);

@@ -129,7 +129,7 @@ public static partial class Scenes
         m.LevelComplete = LevelComplete();
         m.LevelFail = Popup("LevelFail", Tags.LevelFail, PopUp.PopupTypes.LevelFail, ("Restart", "Restart"), ("Home", "Home"), ("Upgrade", "Upgrade"));
         m.BuyAmmo = Popup("BuyAmmo", Tags.BuyAmmo, PopUp.PopupTypes.BuyAmmo, ("Buy", "BuyAmmo"), ("Close", "Resume"));
-        Label(m.BuyAmmo.transform, "Price", "50");
+        Label(m.BuyAmmo.transform, "Price", Constants.AmmoUpgradePrice.ToString());
         // The level selection script is not among the scripts: a placeholder that plays the saved level.
         m.LevelSelection = Popup("LevelSelection", Tags.levelSelectionMenu, PopUp.PopupTypes.Settings, ("PlayLevel", "Restart"), ("Home", "Home"));
         var loading = Canvas("LoadingScreen");

@@ -75,12 +75,12 @@ public class BoosterManager : MonoBehaviour {
 
 
     /// <summary>
-    /// Adds a flat 20 health after the fly-to-corner delay. No upper limit is applied here.
+    /// Adds a flat HealthBoosterAdd health after the fly-to-corner delay. No upper limit is applied here.
     /// </summary>
     IEnumerator AddHealth(float wait)
     {
         yield return new WaitForSeconds(wait);
-        SingletonForScripts<References>.Instance._PlayerHealth.health += 20;
+        SingletonForScripts<References>.Instance._PlayerHealth.health += Constants.HealthBoosterAdd;
         SingletonForScripts<References>.Instance._hud.UpdatePlayerHealthBar(SingletonForScripts<References>.Instance._PlayerHealth.health);
     }
    IEnumerator Add_ReloadBooster(float wait)

@@ -73,13 +73,12 @@ public class GunStats : MonoBehaviour
         RateOfFireText.text = UserPrefs.RateOfFire[Constants.selectedGun] + "/" + totalUpgrades.ToString();
         BulletDamageText.text = UserPrefs.BulletDamage[Constants.selectedGun] + "/" + totalUpgrades.ToString();
         AmmoText.text = string.Empty;
-        // The fill divides by 10, not totalUpgrades, so the two must agree; for example, level 4
-        // fills 0.4.
-        RateOfFireProgress.fillAmount = (float)(UserPrefs.RateOfFire[Constants.selectedGun]) / 10f;
-        BulletDamageProgress.fillAmount = (float)(UserPrefs.BulletDamage[Constants.selectedGun]) / 10f;
+        // For example, level 4 of 10 fills 0.4.
+        RateOfFireProgress.fillAmount = (float)UserPrefs.RateOfFire[Constants.selectedGun] / totalUpgrades;
+        BulletDamageProgress.fillAmount = (float)UserPrefs.BulletDamage[Constants.selectedGun] / totalUpgrades;
         RateOfFirePrice.text = ReturnPriceString(UserPrefs.RateOfFire[Constants.selectedGun]);
         BulletDamagePrice.text = ReturnPriceString(UserPrefs.BulletDamage[Constants.selectedGun]);
-        AmmoPrice.text = 50.ToString();
+        AmmoPrice.text = Constants.AmmoUpgradePrice.ToString();
         maxAllPrice.text = maxAllPrices[Constants.selectedGun].ToString();
         // IsAllUpgraded reads the price labels set just above, so those labels must be written
         // before this check.
@@ -171,7 +170,7 @@ public class GunStats : MonoBehaviour
     {
         if (UserPrefs.GunAmmoArray[Constants.selectedGun] >= Constants.MaxAmmoPerGun[Constants.selectedGun])
             return;
-        if (EnoughCoins(50))
+        if (EnoughCoins(Constants.AmmoUpgradePrice))
         {
             if (UserPrefs.GunAmmoArray[Constants.selectedGun] < Constants.MaxAmmoPerGun[Constants.selectedGun])
             {

@@ -74,8 +74,8 @@ public class PerWeaponController : MonoBehaviour {
 	}
 	public void UpdateFillbar(){
 		
-		// Assumes ten upgrade levels fill the bar, e.g. damage 4 gives a fill of 0.4.
-		UpgradeFillbar.fillAmount = UserPrefs.BulletDamage [ThisGunNum] / 10f;
+		// MaxGunUpgrade levels fill the bar, e.g. damage 4 of 10 gives a fill of 0.4.
+		UpgradeFillbar.fillAmount = (float)UserPrefs.BulletDamage [ThisGunNum] / Constants.MaxGunUpgrade;
 	}
 	public void UpdateGunUpgradePrice(){
 

@@ -155,13 +155,12 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Costs 50 coins; adds 13, 10 or 5 ammo for guns 1, 2 and 3; gun 0 gets nothing but is still
-    /// charged.
+    /// Costs AmmoUpgradePrice coins; adds 13, 10 or 5 ammo for guns 1, 2 and 3; gun 0 gets nothing
+    /// but is still charged.
     /// </summary>
     public void RechargeAmmo()
     {
-        int coins = 50;
-        if(EnoughCoins(coins))
+        if(EnoughCoins(Constants.AmmoUpgradePrice))
         {
             // Restores time scale in case the game was paused when the purchase was offered.
             Time.timeScale = 1;

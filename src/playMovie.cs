@@ -14,8 +14,8 @@ public class playMovie : MonoBehaviour
 
     public void ActivateScene()
     {
-        // Set before loading so it is already in place when build index 1 loads.
+        // Set before loading so it is already in place when the home scene loads.
         Variables._ShowOnHomeOptions = Variables.WhatToShowOnHome.MainMenu;
-        Application.LoadLevelAsync(1);
+        Application.LoadLevelAsync(Constants.MainMenu);
     }
 }
