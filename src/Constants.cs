@@ -34,7 +34,7 @@ public class Constants
     public static string iOSAppStoreURLFormat =
         "itms-apps://ax.itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?type=Purple+Software&id=APP_STORE_ID";
 
-    public static bool skipmainmneu;
+    public static bool skipMainMenu;
     public static int TOTAL_PLAYERS = 2;
 
     public static string[] PlayerNames =

@@ -34,9 +34,9 @@ public class EnemyHealthDecider : MonoBehaviour
     /// 0 is Easy, 1 Medium, 2 Hard, matching EnemyFire.EnemyType. HealthPerLevel needs an entry for
     /// every selectable level, or the index throws.
     /// </summary>
-    public void DecideEnemyHealth(int health)
+    public void DecideEnemyHealth(int difficulty)
     {
-        switch(health) {
+        switch(difficulty) {
             case 0:
                 GetComponent<EnemyHealth>().health = HealthPerLevel[Constants.selectedLevel].EasyEnemyHealth;
                 break;

@@ -22,7 +22,7 @@ public class GunStats : MonoBehaviour
     public Text AmmoText;
     #endregion
 
-    #region Buttons
+    #region Prices
     [Space(5)]
     [Header("★★Price TextFields★★")]
     public Text RateOfFirePrice;

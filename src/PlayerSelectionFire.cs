@@ -63,15 +63,15 @@ public class PlayerSelectionFire : MonoBehaviour
     {
         if (Constants.selectedGun.Equals(0))
         {
-            var electricball = Instantiate(bulletPrefab, bulletPosition.position, bulletPosition.rotation);
+            var bullet = Instantiate(bulletPrefab, bulletPosition.position, bulletPosition.rotation);
             // Force is applied along local negative X, so the model's barrel must face that way.
-            electricball.GetComponent<Rigidbody>().AddForce(-transform.right * bulletspeed);
+            bullet.GetComponent<Rigidbody>().AddForce(-transform.right * bulletspeed);
             cooldown = Time.time + attackSpeed;
         }
         else if (Constants.selectedGun.Equals(1))
         {
-            var electricball = Instantiate(bulletPrefab, bulletPosition.position, bulletPosition.rotation);
-            electricball.GetComponent<Rigidbody>().AddForce(-transform.right * bulletspeed);
+            var bullet = Instantiate(bulletPrefab, bulletPosition.position, bulletPosition.rotation);
+            bullet.GetComponent<Rigidbody>().AddForce(-transform.right * bulletspeed);
             cooldown = Time.time + attackSpeed;
         }
         else if (Constants.selectedGun.Equals(2))
@@ -92,8 +92,8 @@ public class PlayerSelectionFire : MonoBehaviour
     {
         if (Constants.selectedGun.Equals(0))
         {
-            var electricball = Instantiate(bulletPrefab, bulletPosition.position, Quaternion.identity);
-            electricball.GetComponent<Rigidbody>().AddForce(-transform.right * bulletspeed);
+            var bullet = Instantiate(bulletPrefab, bulletPosition.position, Quaternion.identity);
+            bullet.GetComponent<Rigidbody>().AddForce(-transform.right * bulletspeed);
             cooldown = Time.time + attackSpeed;
             SingletonForScripts<References>.Instance._hud.UpdateBulletsCounter();
         }
@@ -103,8 +103,8 @@ public class PlayerSelectionFire : MonoBehaviour
             {
                 UserPrefs.GunAmmoArray[1] -= 1;
                 UserPrefs.SaveAmmo();
-                var electricshot = Instantiate(bulletPrefab, bulletPosition.position, Quaternion.identity);
-                electricshot.GetComponent<Rigidbody>().AddForce(-transform.right * bulletspeed);
+                var bullet = Instantiate(bulletPrefab, bulletPosition.position, Quaternion.identity);
+                bullet.GetComponent<Rigidbody>().AddForce(-transform.right * bulletspeed);
                 cooldown = Time.time + attackSpeed;
             }
             else
@@ -132,9 +132,9 @@ public class PlayerSelectionFire : MonoBehaviour
     }
     void FireLaserBullet()
     {
-        var bombBullet = Instantiate(projectiles[0], bulletPosition.position, Quaternion.identity);
+        var laserBullet = Instantiate(projectiles[0], bulletPosition.position, Quaternion.identity);
 
-        bombBullet.GetComponent<Rigidbody>().AddForce(bulletPosition.transform.forward * speed);
+        laserBullet.GetComponent<Rigidbody>().AddForce(bulletPosition.transform.forward * speed);
         cooldown = Time.time + attackSpeed;
        
     }

@@ -347,7 +347,7 @@ public class PopUp : MonoBehaviour
                 Variables.isPlayerDead = false;
                 Variables.isLevelComplete = false;
                 Variables.isLevelFailed = false;
-                Constants.skipmainmneu = true;
+                Constants.skipMainMenu = true;
                 SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd();
                 Invoke("LoadAd",1f);
                 Time.timeScale = 1;

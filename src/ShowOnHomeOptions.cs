@@ -14,7 +14,7 @@ public class ShowOnHomeOptions : MonoBehaviour{
     private void OnEnable()
     {
         // Upgrade on a level-end popup skips the main menu and opens the gun shop.
-        if (Constants.skipmainmneu)
+        if (Constants.skipMainMenu)
             Variables._ShowOnHomeOptions = Variables.WhatToShowOnHome.Shop;
         switch (Variables._ShowOnHomeOptions)
         {

@@ -20,8 +20,8 @@ public class TouchDetector : MonoBehaviour
     /// </summary>
     public void onBtnDown()
     {
-        var r = Camera.main.ScreenPointToRay(Input.mousePosition);
-        if (Physics.Raycast(r, out var hit, 100))
+        var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        if (Physics.Raycast(ray, out var hit, 100))
         {
             if (hit.collider.tag.Equals(Tags.Booster))
                 hit.collider.gameObject.GetComponent<BoosterManager>().OnBtnClick();

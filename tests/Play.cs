@@ -27,7 +27,7 @@ public abstract class Play : IDisposable
         foreach (var f in typeof(Variables).GetFields(BindingFlags.Public | BindingFlags.Static))
             f.SetValue(null, Activator.CreateInstance(f.FieldType));
         Constants.selectedLevel = Constants.selectedGun = 0;
-        Constants.skipmainmneu = false;
+        Constants.skipMainMenu = false;
         UserPrefs.Load();
         UnityEngine.Random.InitState(1);
     }
