@@ -75,7 +75,8 @@ public class BoosterManager : MonoBehaviour {
 
 
     /// <summary>
-    /// Adds a flat HealthBoosterAdd health after the fly-to-corner delay. No upper limit is applied here.
+    /// Adds a flat HealthBoosterAdd health after the fly-to-corner delay. No upper limit is applied
+    /// here.
     /// </summary>
     IEnumerator AddHealth(float wait)
     {

@@ -185,8 +185,8 @@ public class GunSelectionMenu : MonoBehaviour
             case "back":
                // Destroy is deferred to the end of the frame, so the rest of this case still runs.
                Destroy(this.gameObject);
-                // The gameplay scene holds the Hud and the grenade button. There this menu sits over
-                // paused play, so time resumes and both booster counters show what was bought.
+                // The gameplay scene holds the Hud and the grenade button. There this menu sits
+                // over paused play, so time resumes and both booster counters show what was bought.
                 if (SceneManager.GetActiveScene().buildIndex == Constants.GamePlay)
                 {
                     // For explosive GunSelection Menu

@@ -61,7 +61,8 @@ public class HealthBar : MonoBehaviour
             // Dropping the Enemy tag stops bullets and targeting from treating the corpse as a
             // live enemy.
             gameObject.tag = "Untagged";
-            // EnemyFire and AnimalController read EnemyHealth, so a dead enemy stops firing and attacking.
+            // EnemyFire and AnimalController read EnemyHealth, so a dead enemy stops firing and
+            // attacking.
             if (GetComponent<EnemyHealth>())
                 GetComponent<EnemyHealth>().health = 0;
             Variables.playerHighScore += 1;
